@@ -69,6 +69,7 @@ public class NewBie : MonoBehaviour
 		// Assigning through the property saves straight back and needs instance already set, which
 		// the line above does.
 		step = (NewBieStep)PlayerPrefs.GetInt("newbie", 0);
+		step_notify = (NewBieStep)PlayerPrefs.GetInt("newbie_notify", (int)NewBieStep.END);
 	}
 
 	// Use this for initialization

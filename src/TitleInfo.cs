@@ -6,8 +6,8 @@ public class TitleInfo : MonoBehaviour
 	public UILabel total;
 	public UILabel speed;
 
-	// Use this for initialization
-	void Start ()
+	// Each time the tab shows, since hiding it ends the coroutine.
+	void OnEnable ()
 	{
 		StartCoroutine(Redraw());
 	}
