@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -9,14 +10,22 @@ using Xunit;
 /// Each job through the start, as a player runs it: a fresh process on its own PlayerPrefs file,
 /// typed commands in (';' between them), the printed lines out.
 /// </summary>
-public class GameTests
+public class GameTests : IDisposable
 {
 	const string G = "UI Root/scroll/gameUI/";
 	const string CELLS = "UI Root/scroll/storeUI/root/item";
 
-	static string Prefs (string lines = "")
+	readonly List<string> files = new List<string> ();
+
+	public void Dispose ()
+	{
+		files.ForEach (File.Delete);
+	}
+
+	string Prefs (string lines = "")
 	{
 		string file = Path.GetTempFileName ();
+		files.Add (file);
 		File.WriteAllText (file, lines.Replace (';', '\n') + "\n");
 		return file;
 	}
