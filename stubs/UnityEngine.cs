@@ -70,7 +70,7 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject (original.name);
 			go.layer = original.layer;
-			go.self = parent == null ? false : original.self;
+			go.self = parent != null && original.self;
 			go.transform.localPosition = original.transform.localPosition;
 			go.transform.localScale = original.transform.localScale;
 			go.transform.parent = parent;
