@@ -502,7 +502,7 @@ namespace UnityEngine
 	{
 		static Dictionary<string, string> prefs;
 
-		static string File {
+		static string FileName {
 			get { return Environment.GetEnvironmentVariable ("PLAYERPREFS_FILE") ?? "PlayerPrefs.txt"; }
 		}
 
@@ -511,9 +511,9 @@ namespace UnityEngine
 			{
 				if (prefs == null) {
 					prefs = new Dictionary<string, string> ();
-					if (System.IO.File.Exists (File)) {
-						foreach (string line in System.IO.File.ReadAllLines (File).Where (l => l.Contains ('='))) {
-							prefs[line.Substring (0, line.IndexOf ('='))] = line.Substring (line.IndexOf ('=') + 1);
+					if (File.Exists (FileName)) {
+						foreach (string[] pair in File.ReadAllLines (FileName).Select (l => l.Split ('=', 2)).Where (p => p.Length == 2)) {
+							prefs[pair[0]] = pair[1];
 						}
 					}
 				}
@@ -544,7 +544,7 @@ namespace UnityEngine
 
 		public static void Save ()
 		{
-			System.IO.File.WriteAllLines (File, Prefs.Select (p => p.Key + "=" + p.Value));
+			File.WriteAllLines (FileName, Prefs.Select (p => p.Key + "=" + p.Value));
 		}
 	}
 
