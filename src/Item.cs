@@ -24,7 +24,7 @@ public class Item
 	/// <summary>
 	/// The first item is always shown; each other one once the item before it is unlocked.
 	/// </summary>
-	public bool Visial {
+	public bool Visible {
 		get { return index == 0 || !Factory.items[index - 1].IsLock; }
 	}
 }

@@ -49,6 +49,6 @@ public class ItemCtr : MonoBehaviour
 		costLabel.text = Util.StrNumber(item.cost);
 		countLabel.text = string.Format("X{0}", item.count);
 		lockObj.SetActive(item.IsLock);
-		gameObject.SetActive(item.Visial);
+		gameObject.SetActive(item.Visible);
 	}
 }

@@ -129,7 +129,7 @@ public class Operate : MonoBehaviour
 			return;
 		}
 		foreach (Item item in Factory.items.Values) {
-			if (!item.IsLock && item.Visial && item.count == 0 && !StoreUI.list.Contains(item.index)) {
+			if (!item.IsLock && item.Visible && item.count == 0 && !StoreUI.list.Contains(item.index)) {
 				instance.storeFlag.SetActive(true);
 				return;
 			}
@@ -164,7 +164,7 @@ public class Operate : MonoBehaviour
 	static void MarkAll()
 	{
 		foreach (Item item in Factory.items.Values) {
-			if (!item.IsLock && item.Visial && item.count == 0 && !StoreUI.list.Contains(item.index)) {
+			if (!item.IsLock && item.Visible && item.count == 0 && !StoreUI.list.Contains(item.index)) {
 				StoreUI.list.Add(item.index);
 			}
 		}
