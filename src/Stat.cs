@@ -17,7 +17,7 @@ public class Stat : MonoBehaviour
 	public static long clickTimes = 0;
 	public static long eatTimes = 0;
 	public static long autoFuck = 0;
-	public static long manulFuck = 0;
+	public static long manualFuck = 0;
 
 	/// <summary>
 	/// Every descendant ever made: those alive plus all that were spent or eaten.
@@ -51,7 +51,7 @@ public class Stat : MonoBehaviour
 		clickTimes = System.Convert.ToInt64(PlayerPrefs.GetString("click_times", "0"));
 		eatTimes = System.Convert.ToInt64(PlayerPrefs.GetString("eat_times", "0"));
 		autoFuck = System.Convert.ToInt64(PlayerPrefs.GetString("auto_fuck", "0"));
-		manulFuck = System.Convert.ToInt64(PlayerPrefs.GetString("manul_fuck", "0"));
+		manualFuck = System.Convert.ToInt64(PlayerPrefs.GetString("manul_fuck", "0"));
 		string ticks = PlayerPrefs.GetString("birth", string.Empty);
 		// A missing or unreadable birth value leaves dt unchanged.
 		if (!string.IsNullOrEmpty(ticks)) {
@@ -74,7 +74,7 @@ public class Stat : MonoBehaviour
 		PlayerPrefs.SetString("click_times", clickTimes + string.Empty);
 		PlayerPrefs.SetString("eat_times", eatTimes + string.Empty);
 		PlayerPrefs.SetString("auto_fuck", autoFuck + string.Empty);
-		PlayerPrefs.SetString("manul_fuck", manulFuck + string.Empty);
+		PlayerPrefs.SetString("manul_fuck", manualFuck + string.Empty);
 		try
 		{
 			PlayerPrefs.SetString("birth", dt.ToFileTimeUtc() + string.Empty);
