@@ -92,16 +92,16 @@ public class Toy : MonoBehaviour
 	/// </summary>
 	static int MaxCount {
 		get {
-			int count = 0;
+			int max = 0;
 			foreach (Item item in Factory.items.Values) {
 				if (item.type != Item.TYPE.宠物盒子 || item.count == 0) {
 					continue;
 				}
-				if (item.globalAdd > count) {
-					count = (int)item.globalAdd;
+				if (item.globalAdd > max) {
+					max = (int)item.globalAdd;
 				}
 			}
-			return count;
+			return max;
 		}
 	}
 
