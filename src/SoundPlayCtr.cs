@@ -9,7 +9,7 @@ public class SoundPlayCtr : MonoBehaviour
 	{
 		AudioSource source = GetComponent<AudioSource>();
 		source.Play();
-		StartCoroutine(FadeIn(source, bLoop));
+		StartCoroutine(Replay(source, bLoop));
 		if (!bLoop)
 		{
 			StartCoroutine(WaitEnd(source, bLoop));
@@ -29,7 +29,7 @@ public class SoundPlayCtr : MonoBehaviour
 		}
 	}
 
-	IEnumerator FadeIn (AudioSource source, bool bLoop)
+	IEnumerator Replay (AudioSource source, bool bLoop)
 	{
 		// Waits for the clip to end, then plays it again; this is how looping is done.
 		while (source.isPlaying) {
