@@ -19,9 +19,9 @@ public class MyItems : MonoBehaviour
 	/// </summary>
 	public void Redraw ()
 	{
-		int size = (Util.Width - 20) / 130;
+		int size = (Util.Width - StoreUI.SEP) / 130;
 		// Example: width 640 gives size 4 and xoffset (640-440-60)/2+55 = 125.
-		int xoffset = (Util.Width - size * 110 - (size - 1) * 20) / 2 + 55;
+		int xoffset = (Util.Width - size * StoreUI.LEN - (size - 1) * StoreUI.SEP) / 2 + 55;
 		int idx = 0;
 		float y = 0;
 		// Only indexes 0..399 are scanned; items keyed from 400 up are never placed.
