@@ -9,8 +9,8 @@ public class ShareInfo : MonoBehaviour
 	{
 		// 10800 seconds is a three-hour countdown shown as h:mm:ss; 3725 left shows 1:02:05.
 		if (System.DateTime.Now.Subtract(WeiXin.dt).TotalSeconds < 10800) {
-			int leave = 10800 - (int)System.DateTime.Now.Subtract(WeiXin.dt).TotalSeconds;
-			desc.text = string.Format("{0}:{1:00}:{2:00}", leave / 3600, leave % 3600 / 60, leave % 60);
+			int secondsLeft = 10800 - (int)System.DateTime.Now.Subtract(WeiXin.dt).TotalSeconds;
+			desc.text = string.Format("{0}:{1:00}:{2:00}", secondsLeft / 3600, secondsLeft % 3600 / 60, secondsLeft % 60);
 		} else {
 			desc.text = "分享微信";
 		}
