@@ -44,8 +44,7 @@ public class Stat : MonoBehaviour
 	public static void Restore()
 	{
 		for (int i = 0; i < 5; ++i) {
-			string val = PlayerPrefs.GetString("eat"+i, "0");
-			eats[i] = System.Convert.ToInt64(val);
+			eats[i] = System.Convert.ToInt64(PlayerPrefs.GetString("eat"+i, "0"));
 		}
 		maxPeople = System.Convert.ToInt64(PlayerPrefs.GetString("max_people", "0"));
 		clickTimes = System.Convert.ToInt64(PlayerPrefs.GetString("click_times", "0"));
