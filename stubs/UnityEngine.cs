@@ -156,10 +156,6 @@ namespace UnityEngine
 
 		public Transform transform { get; private set; }
 
-		public GameObject () : this ("New Game Object")
-		{
-		}
-
 		public GameObject (string name)
 		{
 			this.name = name;
@@ -401,7 +397,6 @@ namespace UnityEngine
 		}
 
 		public static Vector3 one = new Vector3 (1, 1, 1);
-		public static Vector3 zero = new Vector3 (0, 0, 0);
 
 		public static Vector3 operator * (Vector3 v, float f)
 		{
@@ -421,14 +416,13 @@ namespace UnityEngine
 
 	public struct Color
 	{
-		public float r, g, b, a;
+		public float r, g, b;
 
 		public Color (float r, float g, float b)
 		{
 			this.r = r;
 			this.g = g;
 			this.b = b;
-			a = 1;
 		}
 
 		public static Color white = new Color (1, 1, 1);
