@@ -272,7 +272,10 @@ public class SceneTests
 {
 	static SceneTests ()
 	{
-		Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", Path.GetTempFileName ());
+		// Beside the test build, so no run leaves a temp file behind; cleared for a fresh start.
+		string prefs = Path.Combine (AppContext.BaseDirectory, "SceneTests.prefs");
+		File.Delete (prefs);
+		Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", prefs);
 		Program.Build ();
 		Application.Step (1 / 30f);
 	}
